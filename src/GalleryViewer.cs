@@ -1,0 +1,119 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using UnityEngine;
+using UnityScript.Lang;
+using Boo.Lang.Runtime;
+
+[Serializable]
+public class GalleryViewer : MonoBehaviour
+{
+	public string imageURLString = string.Empty;
+	UnityScript.Lang.Array textureArray = new UnityScript.Lang.Array();
+	
+	Vector2 scrollPosition = Vector2.zero;
+	public GUIStyle labelStyle;
+	
+	public bool showGallery;
+	public GUIStyle galleryTitleStyle;
+	public GUIStyle galleryExitStyle;
+	public bool isLoading;
+	public string returnString = string.Empty;
+	
+	public GUIStyle galleryReloadStyle;
+	public Rect galleryPhotoRect;
+	Rect galleryRect;
+	Rect galleryExit;
+	
+	bool shouldUpload;
+	
+	public virtual void  Start (){
+		
+	
+		StartCoroutine(GetImageList("http://avian-gallery.example/Avian/GetGallery.php"));
+		
+		
+
+			galleryRect = new Rect(Screen.width*.05f,Screen.width*.05f,Screen.width*.9f,Screen.height*.8f);
+			galleryExit = new Rect(galleryRect.xMax-galleryRect.width*.1f,galleryRect.y,galleryRect.width*.1f,galleryRect.width*.1f);
+
+			galleryPhotoRect = galleryRect;
+			galleryPhotoRect.height = galleryPhotoRect.height*.9f;
+		// The width comes from the height, a 16:10 ratio: a height of 576 gives a width of 921.6,
+		// which can be wider than galleryRect.
+		galleryPhotoRect.width = galleryPhotoRect.height*1.6f;
+		
+		Debug.Log( "X:"+galleryPhotoRect.x+" Y:"+galleryPhotoRect.y+" WIDTH:"+galleryPhotoRect.width+" HEIGHT:"+galleryPhotoRect.height);
+		
+		shouldUpload = (Camera.main.GetComponent(typeof(PlayerState)) as PlayerState).uploadData;
+	}
+	
+	public virtual IEnumerator  GetImageList ( string url  ){
+		isLoading = true;
+		textureArray = new UnityScript.Lang.Array();
+		Debug.Log("getting it");
+		var www = new WWW(url);
+		yield return www;
+		if(!String.IsNullOrEmpty(www.error)){
+			
+			Debug.Log("Error is " +www.error);
+			returnString = www.error;
+		}else{
+			imageURLString = www.text;
+			
+		}
+		
+		DownloadImages(imageURLString);
+				
+		
+	}
+	
+	public virtual void  DownloadImages ( String str   ){
+		 
+		// Strings of length 0 or 1 are skipped entirely, which leaves isLoading true; the error
+		// branch leaves the previous imageURLString, so an old list may be downloaded again.
+		if(str.Length>1)	{
+		var urlArray = str.Split(","[0]);
+		
+		for(var i = 0;i<urlArray.Length;i++){
+			
+			// Each entry must be "name;file"; an entry without a semicolon makes myString[1] throw
+			// and stops the rest of the list.
+			var myString = urlArray[i].Split(";"[0]);
+			
+			var name = myString[0];
+			var file = myString[1];
+			
+			
+		StartCoroutine(GetImageFromURL(file,name) );
+		}
+		
+		// This runs as soon as the downloads are started, not when they finish, so photos keep
+		// arriving after isLoading is false.
+		isLoading = false;
+		}
+	}
+	
+	public virtual IEnumerator  GetImageFromURL ( String file, String usr  ){
+		string url = "http://avian-gallery.example/Avian/GetImageBytes.php";
+		Debug.Log(url);
+		var form = new WWWForm();
+		form.AddField( "action", "gallery download" );
+		form.AddField( "file", file);
+	var www = new WWW(url,form);
+            yield return www;
+            
+		try{
+			var byteTexture = (www.texture as Texture2D);
+            // Each entry is a two-element object array, uploader first, texture second; the order
+            // depends on which download finishes first.
+            textureArray.push(new object[]{usr,byteTexture});
+                 
+        }catch( Exception){
+        		
+        }
+		
+	}
+	
+	public virtual void  Main (){}
+}
