@@ -28,9 +28,8 @@ public class XMLReader : MonoBehaviour
         textReader.XmlResolver = null ;
         while(textReader.Read())
         {
-            // Both start and end "bird" elements match on Name; an end element has no attributes
-            // and would give a null key.
-            if(textReader.Name == "bird")
+            // Only start "bird" elements count: an end element has the same Name but no attributes.
+            if(textReader.NodeType == XmlNodeType.Element && textReader.Name == "bird")
             {
             	string item = (textReader.GetAttribute ("name") as string) ;
             	string desc = (textReader.GetAttribute ("description") as string) ;
