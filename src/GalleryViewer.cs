@@ -26,11 +26,12 @@ public class GalleryViewer : MonoBehaviour
 	Rect galleryExit;
 	
 	bool shouldUpload;
+	string galleryURL = "http://avian-gallery.example/Avian/GetGallery.php";
 	
 	public virtual void  Start (){
 		
 	
-		StartCoroutine(GetImageList("http://avian-gallery.example/Avian/GetGallery.php"));
+		StartCoroutine(GetImageList(galleryURL));
 		
 		
 
@@ -70,8 +71,8 @@ public class GalleryViewer : MonoBehaviour
 	
 	public virtual void  DownloadImages ( String str   ){
 		 
-		// Strings of length 0 or 1 are skipped entirely, which leaves isLoading true; the error
-		// branch leaves the previous imageURLString, so an old list may be downloaded again.
+		// Strings of length 0 or 1 hold no entry and only clear isLoading; the error branch
+		// leaves the previous imageURLString, so an old list may be downloaded again.
 		if(str.Length>1)	{
 		var urlArray = str.Split(","[0]);
 		
@@ -88,10 +89,10 @@ public class GalleryViewer : MonoBehaviour
 		StartCoroutine(GetImageFromURL(file,name) );
 		}
 		
+		}
 		// This runs as soon as the downloads are started, not when they finish, so photos keep
 		// arriving after isLoading is false.
 		isLoading = false;
-		}
 	}
 	
 	public virtual IEnumerator  GetImageFromURL ( String file, String usr  ){
@@ -113,6 +114,27 @@ public class GalleryViewer : MonoBehaviour
         		
         }
 		
+	}
+	
+	public virtual void  OnGUI (){
+		if(!showGallery) return;
+		string title = "Online Gallery";
+		if(isLoading) title = "Loading...";
+		else if(!String.IsNullOrEmpty(returnString)) title = returnString;
+		GUI.Box(galleryRect, title, galleryTitleStyle);
+		// Each photo takes a row half the view's height, its uploader's name along its bottom.
+		scrollPosition = GUI.BeginScrollView(galleryPhotoRect, scrollPosition, new Rect(0, 0, galleryPhotoRect.width*.9f, textureArray.length*galleryPhotoRect.height*.5f));
+		for(var i = 0;i<textureArray.length;i++){
+			var entry = (object[])textureArray[i];
+			Rect photoRect = new Rect(galleryPhotoRect.width*.05f, i*galleryPhotoRect.height*.5f, galleryPhotoRect.width*.8f, galleryPhotoRect.height*.45f);
+			GUI.DrawTexture(photoRect, entry[1] as Texture2D, ScaleMode.ScaleToFit);
+			GUI.Box(new Rect(photoRect.x, photoRect.yMax-galleryPhotoRect.height*.05f, photoRect.width, galleryPhotoRect.height*.05f), entry[0] as string, labelStyle);
+		}
+		GUI.EndScrollView();
+		if(GUI.Button(galleryExit, "", galleryExitStyle)) showGallery = false;
+		if(GUI.Button(new Rect(galleryExit.x-galleryExit.width, galleryExit.y, galleryExit.width, galleryExit.height), "", galleryReloadStyle)){
+			StartCoroutine(GetImageList(galleryURL));
+		}
 	}
 	
 	public virtual void  Main (){}
