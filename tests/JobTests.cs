@@ -23,9 +23,10 @@ public class JobTests
 		Assert.Equal("slide1", audio.played.name);
 		for (int i = 0; i < 3; i++) { Game.Press("Next"); Game.Do("wait 5"); }
 		Assert.Equal("slide4", audio.played.name);
-		Game.Do("type Alice");
+		// The name field keeps 25 characters at most.
+		Game.Do("type Alice Birdwatcher of the Isle");
 		Game.Press("StartButtonStyle");
-		Assert.Equal("Alice", PlayerPrefs.GetString("Player Name"));
+		Assert.Equal("Alice Birdwatcher of the ", PlayerPrefs.GetString("Player Name"));
 		Assert.NotNull(GameObject.FindGameObjectWithTag("Player"));
 	}
 
