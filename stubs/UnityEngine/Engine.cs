@@ -11,7 +11,6 @@ namespace UnityEngine
 	{
 		internal class Routine
 		{
-			public MonoBehaviour owner;
 			public IEnumerator body;
 			public int frame;
 			public float time;

@@ -32,7 +32,7 @@ namespace UnityEngine
 	public class MonoBehaviour : Behaviour
 	{
 		internal bool started;
-		public void StartCoroutine(IEnumerator routine) { Engine.Run(new Engine.Routine { owner = this, body = routine }); }
+		public void StartCoroutine(IEnumerator routine) { Engine.Run(new Engine.Routine { body = routine }); }
 		public void StartCoroutine_Auto(IEnumerator routine) { StartCoroutine(routine); }
 		public static void print(object message) { Debug.Log(message); }
 	}
