@@ -12,25 +12,25 @@ namespace UnityEngine
 	public class WWWForm
 	{
 		readonly List<KeyValuePair<string, string>> fields = new List<KeyValuePair<string, string>>();
-		readonly MultipartFormDataContent multipart = new MultipartFormDataContent();
-		bool hasBinary;
+		MultipartFormDataContent multipart;
 
-		public void AddField(string fieldName, string value)
-		{
-			fields.Add(new KeyValuePair<string, string>(fieldName, value));
-			multipart.Add(new StringContent(value), fieldName);
-		}
+		public void AddField(string fieldName, string value) { fields.Add(new KeyValuePair<string, string>(fieldName, value)); }
 
 		public void AddBinaryData(string fieldName, byte[] contents, string fileName, string mimeType)
 		{
 			ByteArrayContent file = new ByteArrayContent(contents);
 			file.Headers.ContentType = new MediaTypeHeaderValue(mimeType);
+			if (multipart == null) multipart = new MultipartFormDataContent();
 			multipart.Add(file, fieldName, fileName);
-			hasBinary = true;
 		}
 
 		// Urlencoded, or multipart when it holds binary data.
-		internal HttpContent Content() { return hasBinary ? multipart : new FormUrlEncodedContent(fields); }
+		internal HttpContent Content()
+		{
+			if (multipart == null) return new FormUrlEncodedContent(fields);
+			foreach (KeyValuePair<string, string> field in fields) multipart.Add(new StringContent(field.Value), field.Key);
+			return multipart;
+		}
 	}
 
 	public class WWW
