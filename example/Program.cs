@@ -17,8 +17,8 @@ public static class Program
 		while ((line = Console.ReadLine()) != null && Run(line, Console.Out)) { }
 	}
 
-	// click X Y, mouse X Y, key K, type TEXT, wait SECONDS, goto X Y Z, look NAME, screen, world,
-	// quit. False for quit.
+	// click X Y, mouse X Y, key K, type TEXT, scroll DX DY, wait SECONDS, goto X Y Z, look NAME,
+	// screen, world, quit. False for quit.
 	public static bool Run(string line, TextWriter output)
 	{
 		string[] words = line.Trim().Split(' ', 2);
@@ -31,6 +31,7 @@ public static class Program
 			case "mouse": Engine.mouse = Point(rest); break;
 			case "key": Engine.keys.Add(rest); break;
 			case "type": Engine.typed = rest; break;
+			case "scroll": Engine.scroll = Point(rest); break;
 			case "wait": frames = Math.Max(1, (int)Math.Round(Number(rest) / Time.deltaTime)); break;
 			case "goto":
 				string[] xyz = rest.Split(' ');

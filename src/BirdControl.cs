@@ -78,6 +78,7 @@ public class BirdControl : MonoBehaviour
                 birdObj.animation["Fly"].speed = 0;
                 action = 0;
                 yieldTime = 3;
+                isStopped = true;
             }
             else if (currentWaypointHeight > nextWaypointHeight)
             {
@@ -85,7 +86,6 @@ public class BirdControl : MonoBehaviour
                 action = 1;
                 yieldTime = 0;
                 nextAnimation = "Fly";
-                isStopped = true;
             }
             else
             {

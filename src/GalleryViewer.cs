@@ -61,6 +61,7 @@ public class GalleryViewer : MonoBehaviour
 			returnString = www.error;
 		}else{
 			imageURLString = www.text;
+			returnString = string.Empty;
 			
 		}
 		

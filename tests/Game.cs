@@ -9,7 +9,7 @@ using Xunit;
 // Runs the example's scenes through the engine stand-in, against the server stand-in.
 static class Game
 {
-	static string server;
+	public static string server;
 
 	// Starts the server once on a free port, empties it, points the web at it (or at url) and
 	// loads the scene, before its first frame.

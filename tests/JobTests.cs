@@ -119,14 +119,13 @@ public class JobTests
 	public void ReelThrowsOutAndUploadsAPhoto()
 	{
 		Game.Island();
+		Game.Shoot("Kiosk0");
 		Game.Shoot("Bird0");
 		Game.Shoot("Bird1");
 		Game.Do("key 3");
-		Assert.Equal(2, GUI.calls.Count(c => c.texture == "1920x1080"));
-		Game.Press("throwOutStyle");
-		PhotoControl photos = Game.Get<PhotoControl>();
-		Assert.Equal("American Robin", ((object[])photos.photoReel[0])[1]);
-		Game.Press("uploadStyle");
+		Assert.Equal(3, GUI.calls.Count(c => c.texture == "1920x1080"));
+		// The third photo's buttons are scrolled onto the screen.
+		Game.Do("mouse 960 540", "scroll 1395 0", "click 874 797", "screen");
 		Assert.True(Game.Shows("Would you like to upload"));
 		Game.Press("Yes");
 		Assert.True(Game.Shows("Uploading"));
@@ -135,7 +134,11 @@ public class JobTests
 		GameServer.Image image = Assert.Single(GameServer.images);
 		Assert.Equal(("Tester", "American Robin"), (image.uploader, image.bird));
 		Game.Press("OK");
+		PhotoControl photos = Game.Get<PhotoControl>();
 		Assert.False(photos.showUploadDialog);
+		Game.Do("click 1645 797");
+		Assert.Equal(2, photos.photoReel.length);
+		Assert.Equal("Eastern Bluebird", ((object[])photos.photoReel[1])[1]);
 	}
 
 	[Fact]

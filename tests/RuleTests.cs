@@ -92,13 +92,15 @@ public class RuleTests
 	{
 		Game.Island();
 		BirdControl bird = Game.Get<BirdControl>("Bird0");
+		// Flown past its first waypoint, the bird is put on its landing spot.
+		Game.Do("wait 0.8");
 		bird.currentWaypoint = 1;
 		bird.transform.position = Game.Get<Transform>("Bird0Land").position;
 		Game.Do("wait 2.9");
-		Assert.Equal((0f, 0, 2), (bird.birdObj.animation["Fly"].speed, bird.action, bird.currentWaypoint));
+		Assert.Equal((0f, 0, 2, 0), (bird.birdObj.animation["Fly"].speed, bird.action, bird.currentWaypoint, bird.GetAction()));
 		Assert.Equal(Vector3.zero, bird.rigidbody.velocity);
 		Game.Do("wait 0.2");
-		Assert.Equal((1f, 1), (bird.birdObj.animation["Fly"].speed, bird.action));
+		Assert.Equal((1f, 1, 1), (bird.birdObj.animation["Fly"].speed, bird.action, bird.GetAction()));
 		Assert.Equal(4, bird.rigidbody.velocity.magnitude, 2);
 		// From the last waypoint the bird goes back to the first.
 		bird.transform.position = Game.Get<Transform>("Bird0Waypoint1").position;
@@ -199,6 +201,11 @@ public class RuleTests
 		string error = Game.Get<TextMesh>("Kiosk0Score").text;
 		Assert.Contains("refused", error);
 		Assert.Equal(error, Game.Drawn("galleryTitleStyle").text);
+		// Once the server runs, a reload clears the error.
+		Environment.SetEnvironmentVariable("WWW_SERVER", Game.server);
+		Game.Press("galleryReloadStyle");
+		Game.Do("wait 0.1");
+		Assert.Equal("Online Gallery", Game.Drawn("galleryTitleStyle").text);
 	}
 
 	[Fact]

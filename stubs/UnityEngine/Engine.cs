@@ -23,9 +23,10 @@ namespace UnityEngine
 		static GameObject mouseOver;
 		internal static int nextLevel = -1;
 
-		// The input of the next frame: mouse in GUI points (y from the top), a left click, the keys
-		// pressed and the text typed into the next text field. All but the mouse last one frame.
-		public static Vector2 mouse;
+		// The input of the next frame: mouse in GUI points (y from the top), a left click, a scroll
+		// in pixels, the keys pressed and the text typed into the next text field. All but the
+		// mouse last one frame.
+		public static Vector2 mouse, scroll;
 		public static bool click;
 		public static readonly List<string> keys = new List<string>();
 		public static string typed;
@@ -60,6 +61,7 @@ namespace UnityEngine
 			foreach (MonoBehaviour script in scripts) Send(script, "OnGUI");
 			Resume(true);
 			click = false;
+			scroll = Vector2.zero;
 			keys.Clear();
 			typed = null;
 			if (nextLevel >= 0) { Load(nextLevel); nextLevel = -1; }

@@ -60,10 +60,17 @@ namespace UnityEngine
 		public static void DrawTexture(Rect position, Texture image, ScaleMode scaleMode) { Record("DrawTexture", position, "", image, null); }
 		public static void DrawTexture(Rect position, Texture image) { DrawTexture(position, image, ScaleMode.StretchToFill); }
 
-		// Until EndScrollView, rects are offset by the view's position less the scroll.
+		// The view that holds the mouse takes the frame's scroll, kept between 0 and how far the
+		// content overflows the view. Until EndScrollView, rects are offset by the view's position
+		// less the scroll.
 		public static Vector2 BeginScrollView(Rect position, Vector2 scrollPosition, Rect viewRect)
 		{
 			position = Record("ScrollView", position, "", null, null);
+			if (position.Contains(Engine.mouse))
+			{
+				scrollPosition.x = System.Math.Clamp(scrollPosition.x + Engine.scroll.x, 0, System.Math.Max(0, viewRect.width - position.width));
+				scrollPosition.y = System.Math.Clamp(scrollPosition.y + Engine.scroll.y, 0, System.Math.Max(0, viewRect.height - position.height));
+			}
 			views.Push(new Vector2(position.x - scrollPosition.x, position.y - scrollPosition.y));
 			return scrollPosition;
 		}
