@@ -104,6 +104,10 @@ public class GalleryViewer : MonoBehaviour
 		form.AddField( "file", file);
 	var www = new WWW(url,form);
             yield return www;
+		if(!String.IsNullOrEmpty(www.error)){
+			returnString = www.error;
+			yield break;
+		}
             
 		try{
 			var byteTexture = (www.texture as Texture2D);

@@ -169,7 +169,7 @@ public class GuideGUI : MonoBehaviour
 	                		GUI.Box(judgeScoreRect, judgeArray[5], judgeTitleStyle);
 	                		GUI.Box(judgeContentRect, "\n" + "Distance: "+judgeArray[3]+"\n"+"Bird facing camera: " +judgeArray[8], judgeTitleStyle);
 	                	if(GUI.Button(new Rect(judgeScoreRect.xMax-(judgeScoreRect.width*0.11f),judgeScoreRect.yMax-(judgeScoreRect.width*0.11f),judgeScoreRect.width*0.1f, judgeScoreRect.width*0.1f), "", okayButtonStyle)){
-						tempPhoto = LoadTempPhoto(((IList)bookArray[currPage])[0] as string);
+						if(judgeArray[2] == "1") tempPhoto = LoadTempPhoto(((IList)bookArray[currPage])[0] as string);
 
 						judgePopUp=false;
 					}
