@@ -5,12 +5,12 @@ using System.Collections;
 public class BirdControl : MonoBehaviour
 {
     public string birdName = string.Empty;
-    public float minDistanceToGround = (float)1;
+    public float minDistanceToGround = 1f;
     public float additionalDistance;
     public int action;
     public Vector3 rotatePosition;
     public GameObject playerObj;
-    public float resetTimer = (float)3;
+    public float resetTimer = 3f;
     public GameObject[] waypointSet;
     public int currentWaypoint;
     public bool hasReached;
@@ -22,7 +22,7 @@ public class BirdControl : MonoBehaviour
     {
         playerObj = GameObject.FindGameObjectWithTag("Player");
 
-        (((Component)this).gameObject).tag = "Bird";
+        gameObject.tag = "Bird";
 
         rotatePosition = new Vector3(Random.Range(transform.position.x, transform.position.x + 10), transform.position.y, Random.Range(transform.position.z, transform.position.z + 10));
 
@@ -41,8 +41,8 @@ public class BirdControl : MonoBehaviour
 
         var target = waypointSet[currentWaypoint].transform.position;
 
-        var moveDirection = (target - transform.position);
-        Vector3 velocity = ((Component)this).rigidbody.velocity;
+        var moveDirection = target - transform.position;
+        Vector3 velocity = rigidbody.velocity;
 
         // Coming within 1 unit of the target counts as arriving.
         if (moveDirection.magnitude < 1)
@@ -127,7 +127,7 @@ public class BirdControl : MonoBehaviour
 
     public virtual float GetAnimation(GameObject g)
     {
-        var r = (float)0;
+        float r = 0;
         if (g.tag == "Waypoint-Land")
         {
             r = 0;
@@ -157,7 +157,7 @@ public class BirdControl : MonoBehaviour
 
     public virtual System.Int32 GetAction()
     {
-        var r = (int)1;
+        int r = 1;
         if (isStopped) { r = 0; } else { r = 1; }
         return r;
     }
@@ -166,10 +166,10 @@ public class BirdControl : MonoBehaviour
     {
         bool result = false;
 
-        var playerY = (System.Convert.ToSingle(GameObject.FindGameObjectWithTag("Player").transform.eulerAngles.y));
-        var birdY = (System.Convert.ToSingle(((Component)this).transform.eulerAngles.y));
+        var playerY = GameObject.FindGameObjectWithTag("Player").transform.eulerAngles.y;
+        var birdY = transform.eulerAngles.y;
 
-        var diff = (UnityEngine.Mathf.Abs(birdY - playerY));
+        var diff = Mathf.Abs(birdY - playerY);
         // Counts as looking when the two yaws differ by 150 to 210 degrees, i.e. the headings are
         // within 30 degrees of opposite. Example: player 10, bird 190 gives 180, so true.
         if ((diff > 150) && (diff < 210)) { result = true; }
@@ -179,7 +179,7 @@ public class BirdControl : MonoBehaviour
 
     public virtual void OnDrawGizmos()
     {
-        Gizmos.color = (new Color(1, 0, 0, 0.5f));
+        Gizmos.color = new Color(1, 0, 0, 0.5f);
 
 
         if (waypointSet.Length < 1) { return; }

@@ -16,7 +16,7 @@ public class CompassControl : MonoBehaviour
         this.playerTransform = GameObject.FindGameObjectWithTag("Player").transform;
         // A square 15% of screen height, 1% of height in from the right and bottom. At 1080 px
         // high it is 162 px wide, at y 907.2.
-        this.compassRect = new Rect(((Screen.width - (Screen.height * 0.16f))), ((Screen.height - (Screen.height * 0.16f))), (Screen.height * 0.15f), (Screen.height * 0.15f));
+        this.compassRect = new Rect(Screen.width - Screen.height * 0.16f, Screen.height - Screen.height * 0.16f, Screen.height * 0.15f, Screen.height * 0.15f);
     }
 
     public virtual void Update()
@@ -61,7 +61,7 @@ public class CompassControl : MonoBehaviour
     public virtual void UpdateCompass()
     {
         this.rotY = this.playerTransform.eulerAngles.y;
-        currTexture = ((int)(this.rotY / 45));
+        currTexture = (int)(this.rotY / 45);
     }
 
 }

@@ -3,7 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using UnityEngine;
 using UnityScript.Lang;
-using Boo.Lang.Runtime;
 
 [Serializable]
 public class GalleryViewer : MonoBehaviour
@@ -75,13 +74,13 @@ public class GalleryViewer : MonoBehaviour
 		// Strings of length 0 or 1 hold no entry and only clear isLoading; the error branch
 		// leaves the previous imageURLString, so an old list may be downloaded again.
 		if(str.Length>1)	{
-		var urlArray = str.Split(","[0]);
+		var urlArray = str.Split(',');
 		
 		for(var i = 0;i<urlArray.Length;i++){
 			
 			// Each entry must be "name;file"; an entry without a semicolon makes myString[1] throw
 			// and stops the rest of the list.
-			var myString = urlArray[i].Split(";"[0]);
+			var myString = urlArray[i].Split(';');
 			
 			var name = myString[0];
 			var file = myString[1];
@@ -110,10 +109,9 @@ public class GalleryViewer : MonoBehaviour
 		}
             
 		try{
-			var byteTexture = (www.texture as Texture2D);
             // Each entry is a two-element object array, uploader first, texture second; the order
             // depends on which download finishes first.
-            textureArray.push(new object[]{usr,byteTexture});
+            textureArray.push(new object[]{usr,www.texture});
                  
         }catch( Exception){
         		

@@ -140,8 +140,8 @@ public class GuideGUI : MonoBehaviour
 					 GUI.Box(new Rect(
 								bindingRect.x+(bindingRect.width*0.18f),
 								(bindingRect.y*0.1f)+(bindingRect.height*0.32f), 
-								((Texture2D)binding).width*0.1f, 
-								((Texture2D)binding).height*0.1f), "Name:\n"+PlayerPrefs.GetString("Player Name"), tagStyle);
+								binding.width*0.1f, 
+								binding.height*0.1f), "Name:\n"+PlayerPrefs.GetString("Player Name"), tagStyle);
 						
 					GUI.Box(new Rect(0,0,250,40 ), "Tag:"+((PlayerState)GetComponent(typeof(PlayerState))).user, tagStyle);
 					
@@ -211,7 +211,7 @@ public class GuideGUI : MonoBehaviour
 					
 					if(isAdding){
 					GUI.DrawTexture(new Rect(0, Screen.height-(Screen.height*0.3f), 
-						Screen.width, Screen.height*0.3f), scrollerTexture as Texture2D);
+						Screen.width, Screen.height*0.3f), scrollerTexture);
 	            	// Each reel photo takes a step of 1.25 units. Both the content width and the
 	            	// item positions are scaled from the reel length, so one entry of photoReel
 	            	// corresponds to one thumbnail.
@@ -338,7 +338,7 @@ public class GuideGUI : MonoBehaviour
 		tempPhotoData = LoadTempPhotoData(name);
 		hasAdded = false;
 		Debug.Log("Load temp data");
-		return ((GoalControl)GetComponent(typeof(GoalControl))).GetPhoto(name) as Texture2D;
+		return ((GoalControl)GetComponent(typeof(GoalControl))).GetPhoto(name);
 	}
 	public virtual Array LoadTempPhotoData(string name)
 	{

@@ -14,12 +14,12 @@ public partial class KioskControl
 
         if (isAdding)
         {
-            GUI.DrawTexture(new Rect(0, (Screen.height - (Screen.height * 0.3f)), Screen.width, (Screen.height * 0.3f)), scrollerTexture);
-            this.addPosition = GUI.BeginScrollView(this.currPhotoReelRect, this.addPosition, new Rect((this.currPhotoReelRect.height * 0.1f), 0, ((kioskPhotoReel.length * Screen.height) * 0.25f) * 1.25f, (this.currPhotoReelRect.height * 0.8f)));
+            GUI.DrawTexture(new Rect(0, Screen.height - Screen.height * 0.3f, Screen.width, Screen.height * 0.3f), scrollerTexture);
+            this.addPosition = GUI.BeginScrollView(this.currPhotoReelRect, this.addPosition, new Rect(this.currPhotoReelRect.height * 0.1f, 0, kioskPhotoReel.length * Screen.height * 0.25f * 1.25f, this.currPhotoReelRect.height * 0.8f));
             for (int i = 0; i < kioskPhotoReel.length; i++)
             {
-                Rect scrollerRect = new Rect(((this.currPhotoReelRect.height * 1.25f) * i), 0, (this.currPhotoReelRect.height * 1.2f), (this.currPhotoReelRect.height * 0.7f));
-                Rect currButtonRect = new Rect((scrollerRect.xMax - (scrollerRect.width * 0.2f)), (scrollerRect.yMax - (scrollerRect.width * 0.2f)), (scrollerRect.width * 0.2f), (scrollerRect.width * 0.2f));
+                Rect scrollerRect = new Rect(this.currPhotoReelRect.height * 1.25f * i, 0, this.currPhotoReelRect.height * 1.2f, this.currPhotoReelRect.height * 0.7f);
+                Rect currButtonRect = new Rect(scrollerRect.xMax - scrollerRect.width * 0.2f, scrollerRect.yMax - scrollerRect.width * 0.2f, scrollerRect.width * 0.2f, scrollerRect.width * 0.2f);
                 GUI.DrawTexture(scrollerRect, ((IList)kioskPhotoReel[i])[0] as Texture2D);
                 if (GUI.Button(currButtonRect, "", addStyle))
                 {
@@ -69,7 +69,7 @@ public partial class KioskControl
         GUI.Box(this.judgeTitleRect, "Goal: " + judgeArray[0], judgeTitleStyle);
         GUI.Box(this.judgeContentRect, "Submitted: " + judgeArray[1] + "\nDistance: " + judgeArray[3] + "\nBird facing camera: " + judgeArray[5] + "\nAction: " + judgeArray[9], judgeTitleStyle);
         GUI.Box(this.judgeScoreRect, judgeArray[7] + "\nScore: " + judgeArray[4], judgeTitleStyle);
-        if (GUI.Button(new Rect((this.judgeScoreRect.xMax - (this.judgeScoreRect.width * 0.11f)), (this.judgeScoreRect.yMax - (this.judgeScoreRect.width * 0.11f)), (this.judgeScoreRect.width * 0.1f), (this.judgeScoreRect.width * 0.1f)), "", judgeConfirmStyle))
+        if (GUI.Button(new Rect(this.judgeScoreRect.xMax - this.judgeScoreRect.width * 0.11f, this.judgeScoreRect.yMax - this.judgeScoreRect.width * 0.11f, this.judgeScoreRect.width * 0.1f, this.judgeScoreRect.width * 0.1f), "", judgeConfirmStyle))
         {
             isSubmitting = false;
             if (judgeArray[2] == "1")

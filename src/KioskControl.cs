@@ -55,43 +55,43 @@ public partial class KioskControl : MonoBehaviour
             kioskMarker.renderer.material.color = Color.red;
         }
 
-        this.imageObject = (((KioskImageControl)((((Component)this).GetComponentInChildren<KioskImageControl>()))).gameObject);
-        this.buttonObject = (((KioskButtonControl)((((Component)this).GetComponentInChildren<KioskButtonControl>()))).gameObject);
+        this.imageObject = GetComponentInChildren<KioskImageControl>().gameObject;
+        this.buttonObject = GetComponentInChildren<KioskButtonControl>().gameObject;
         this.playerObject = GameObject.FindGameObjectWithTag("Player");
         this.scrollerTexture = Resources.Load("addphoto_scrollerV2") as Texture2D;
 
         // Reel area: start with the bottom 30% of the screen, then keep the middle 60% of the
         // width, moved down by a quarter of its height and 65% as tall. At 1920x1080 this ends at
         // x 384, w 1152, y 837, h 210.6.
-        this.currPhotoReelRect = new Rect(0, ((Screen.height - (Screen.height * 0.3f))), Screen.width, (Screen.height * 0.3f));
-        this.currPhotoReelRect.x = ((this.currPhotoReelRect.width * 0.2f));
-        this.currPhotoReelRect.width = ((this.currPhotoReelRect.width * 0.6f));
-        this.currPhotoReelRect.y = ((this.currPhotoReelRect.y + (this.currPhotoReelRect.height * 0.25f)));
-        this.currPhotoReelRect.height = ((this.currPhotoReelRect.height * 0.65f));
+        this.currPhotoReelRect = new Rect(0, Screen.height - Screen.height * 0.3f, Screen.width, Screen.height * 0.3f);
+        this.currPhotoReelRect.x = this.currPhotoReelRect.width * 0.2f;
+        this.currPhotoReelRect.width = this.currPhotoReelRect.width * 0.6f;
+        this.currPhotoReelRect.y = this.currPhotoReelRect.y + this.currPhotoReelRect.height * 0.25f;
+        this.currPhotoReelRect.height = this.currPhotoReelRect.height * 0.65f;
 
         //judge
-        this.judgeRect = new Rect(0, 0, ((Screen.height * 0.8f) * 0.9f), (Screen.height * 0.9f));
-        this.judgeRect.x = ((Screen.width / 2) - (this.judgeRect.width * 0.5f));
-        this.judgeRect.y = ((Screen.height / 2) - (this.judgeRect.height * 0.5f));
+        this.judgeRect = new Rect(0, 0, Screen.height * 0.8f * 0.9f, Screen.height * 0.9f);
+        this.judgeRect.x = Screen.width / 2 - this.judgeRect.width * 0.5f;
+        this.judgeRect.y = Screen.height / 2 - this.judgeRect.height * 0.5f;
 
         // The title takes the top 16% of the panel, 90% of its width, inset 5% from the left and
         // 10% from the top.
         this.judgeTitleRect = this.judgeRect;
-        this.judgeTitleRect.height = ((this.judgeTitleRect.height * 0.16f));
-        this.judgeTitleRect.width = ((this.judgeTitleRect.width * 0.9f));
-        this.judgeTitleRect.x = ((this.judgeTitleRect.x + ((this.judgeRect.width * 0.05f))));
-        this.judgeTitleRect.y = ((this.judgeTitleRect.y + ((this.judgeRect.height * 0.1f))));
+        this.judgeTitleRect.height = this.judgeTitleRect.height * 0.16f;
+        this.judgeTitleRect.width = this.judgeTitleRect.width * 0.9f;
+        this.judgeTitleRect.x = this.judgeTitleRect.x + this.judgeRect.width * 0.05f;
+        this.judgeTitleRect.y = this.judgeTitleRect.y + this.judgeRect.height * 0.1f;
 
         this.judgeScoreRect = this.judgeTitleRect;
         // The score row is the same size as the title, with its bottom 5% of panel height above
         // the panel's bottom.
-        this.judgeScoreRect.y = ((((this.judgeRect.yMax - (this.judgeRect.height * 0.05f))) - this.judgeScoreRect.height));
+        this.judgeScoreRect.y = this.judgeRect.yMax - this.judgeRect.height * 0.05f - this.judgeScoreRect.height;
 
         this.judgeContentRect.x = this.judgeTitleRect.x;
-        this.judgeContentRect.y = ((this.judgeTitleRect.yMax + ((this.judgeRect.height * 0.05f))));
+        this.judgeContentRect.y = this.judgeTitleRect.yMax + this.judgeRect.height * 0.05f;
         // Content fills the space between title and score, with a gap of 5% of panel height on
         // each side.
-        this.judgeContentRect.height = ((((this.judgeScoreRect.y - this.judgeTitleRect.yMax) - (this.judgeRect.height * 0.05f))) - (this.judgeRect.height * 0.05f));
+        this.judgeContentRect.height = this.judgeScoreRect.y - this.judgeTitleRect.yMax - this.judgeRect.height * 0.05f - this.judgeRect.height * 0.05f;
         this.judgeContentRect.width = this.judgeTitleRect.width;
 
     }

@@ -18,13 +18,13 @@ public class KioskImageControl : MonoBehaviour
         // Sets hover on the parent KioskControl and tints grey. Leaving resets the flag and sets
         // white, not the starting colour.
         this.transform.parent.GetComponent<KioskControl>().hover = true;
-        ((Component)this).renderer.material.color = Color.grey;
+        renderer.material.color = Color.grey;
     }
 
     public virtual void OnMouseExit()
     {
         this.transform.parent.GetComponent<KioskControl>().hover = false;
-        ((Component)this).renderer.material.color = Color.white;
+        renderer.material.color = Color.white;
     }
 
 }
