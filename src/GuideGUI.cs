@@ -145,21 +145,18 @@ public class GuideGUI : MonoBehaviour
 						
 					GUI.Box(new Rect(0,0,250,40 ), "Tag:"+((PlayerState)GetComponent(typeof(PlayerState))).user, tagStyle);
 					
-					float mapHeight = Screen.width*0.25f*1.0733752f;
-					float mapWidth = mapHeight* 0.9316406f;
+					float mapWidth = Screen.width*0.25f*1.0733752f;
+					float mapHeight = mapWidth* 0.9316406f;
 					
 					// The player's world z and x are offset and scaled into fractions of the map.
-					// z drives the vertical position and x the horizontal one, which is why the
-					// pointer rect below takes displayY as its x and displayX as its y.
+					// z drives the vertical position and x the horizontal one.
 					float [] pos = new float[2] {(this.transform.position.z-286)/914, (this.transform.position.x-280)/1070};
-					float displayX = Screen.height*0.5f + mapWidth*0.5f-pos[0]*mapWidth;
-					float displayY = Screen.width*0.55f+pos[1]*mapHeight;
-					// Width and height are passed as mapHeight and mapWidth, so these two names
-					// are swapped relative to how the rect uses them.
-					Rect mapRect = new Rect((Screen.width*0.55f), ((Screen.height-mapWidth)*0.5f),mapHeight, mapWidth );
+					float displayY = Screen.height*0.5f + mapHeight*0.5f-pos[0]*mapHeight;
+					float displayX = Screen.width*0.55f+pos[1]*mapWidth;
+					Rect mapRect = new Rect((Screen.width*0.55f), ((Screen.height-mapHeight)*0.5f),mapWidth, mapHeight );
 					GUI.DrawTexture(mapRect, mapTexture);
 					
-					GUI.DrawTexture(new Rect(displayY-10,displayX-10, 20, 20), pointer);
+					GUI.DrawTexture(new Rect(displayX-10,displayY-10, 20, 20), pointer);
 					
 				break;
 				case 1:	

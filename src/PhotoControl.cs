@@ -196,13 +196,13 @@ public class PhotoControl : MonoBehaviour
 	}
 	//Simple raycast from player into the direction of the camera. Used to deteremine if object in view is a bird.
 	public virtual string  CheckReticule (){
-		RaycastHit oH = new RaycastHit() ;
+		RaycastHit hit = new RaycastHit() ;
 		// Casts from the MainCamera position along this object's forward, up to 50 units.
 		Ray mRay = new Ray(GameObject.FindGameObjectWithTag("MainCamera").transform.position, transform.forward) ;
 		string tag = "null" ;
 		string birdRef = "null" ;
-		if (Physics.Raycast(mRay, out oH, 50)){
-			GameObject targetRef = oH.collider.gameObject ;
+		if (Physics.Raycast(mRay, out hit, 50)){
+			GameObject targetRef = hit.collider.gameObject ;
 			try{
 				tag = targetRef.tag ;
 			}
@@ -221,7 +221,7 @@ public class PhotoControl : MonoBehaviour
 				Debug.Log("Hit Object that is a bird!");
 				// Rounds the hit distance to two decimals via a string round trip, e.g. 12.3456
 				// becomes 12.35. Parsing uses the current culture, as does ToString.
-				currDistance = float.Parse(oH.distance.ToString("F2")) ;
+				currDistance = float.Parse(hit.distance.ToString("F2")) ;
 				currIsLooking = BC_ref.GetIsLooking();
 				currAction = BC_ref.GetAction();
 			}
